@@ -9,7 +9,6 @@ using Microsoft.Feeds.Interop;
 
 using SmartCenter;
 using hp.BRANEREX.UI.Toolkit.Controls;
-using hp.BRANEREX.UI.Toolkit.Animation;
 
 namespace RssCFLExplorer
 {

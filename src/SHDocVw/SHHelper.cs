@@ -1,4 +1,3 @@
-using MivoNo.UserControls.WPF.Print.BusinessObjects;
 using System.Runtime.InteropServices;
 
 namespace SHDocVw
