@@ -16,7 +16,7 @@ namespace MyRss.Tests
 
         private readonly IFeedFolder _root = (IFeedFolder)new FeedStoreManager().RootFolder;
 
-        // A feed in the folder, downloaded from an RSS file with one entry a (title, days after Day).
+        // A feed in the folder, downloaded from an RSS file with an entry for each (title, days after Day).
         private static IFeed AddFeed(IFeedFolder folder, string name, params (string Title, int Day)[] entries)
         {
             string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".xml");

@@ -1,5 +1,3 @@
-using System.Runtime.InteropServices;
-
 namespace Microsoft.Feeds.Interop
 {
     /// <summary>
