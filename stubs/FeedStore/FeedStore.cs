@@ -92,13 +92,16 @@ namespace FeedStore
         }
 
         /// <summary>
-        /// No entry is ever marked read, so every entry counts as unread.
+        /// No entry is ever marked read, so every entry counts as unread, the subfolders' included.
         /// </summary>
         public int TotalUnreadItemCount
         {
             get { return TotalItemCount; }
         }
 
+        /// <summary>
+        /// The entries of this folder's feeds and of every subfolder's, as the real store counts them.
+        /// </summary>
         public int TotalItemCount
         {
             get
@@ -107,6 +110,10 @@ namespace FeedStore
                 foreach (IFeed feed in _feeds)
                 {
                     count += feed.ItemCount;
+                }
+                foreach (IFeedFolder folder in _subfolders)
+                {
+                    count += folder.TotalItemCount;
                 }
                 return count;
             }
