@@ -278,9 +278,7 @@ namespace MivoNo.UserControls.WPF.Print.Classes
             bool horizontalScaleRequired = false;
             bool verticalScaleRequired = false;
             bool rotationRequired = false;
-            // Compares the image against the full paper size, not the printable area, so an image
-            // can fit on the paper yet still overlap the margins.
-            GetScalingAndRotationFactors(new System.Windows.Size(visualWidth, visualHeight), new System.Windows.Size(availablePaperWidth, availablePaperHeight), 
+            GetScalingAndRotationFactors(new System.Windows.Size(visualWidth, visualHeight), new System.Windows.Size(printableAreaWidth, printableAreaHeight), 
                                                             out horizontalScaleRequired, out verticalScaleRequired, out rotationRequired);
             // Scaling is needed as soon as either direction overflows.
             bool isScalingRequired = horizontalScaleRequired ? horizontalScaleRequired : verticalScaleRequired;
@@ -342,9 +340,9 @@ namespace MivoNo.UserControls.WPF.Print.Classes
                 newImageHeight = newImageWidth * scalingAspectRatioWidth;
                 scaleFactorY = newImageHeight / visualHeight;
 
-                // After this step the new width and height still come from the factors before the
-                // reduction, so the rectangle and offsets do not follow the reduced factors.
-                GetScalingFactor(visualHeight, availablePaperHeight, ref scaleFactorX, ref scaleFactorY);
+                GetScalingFactor(visualHeight, printableAreaHeight, ref scaleFactorX, ref scaleFactorY);
+                newImageWidth = visualWidth * scaleFactorX;
+                newImageHeight = visualHeight * scaleFactorY;
                 xOffset = (availablePaperWidth - newImageWidth) / 2;
                 yOffset = (availablePaperHeight - newImageHeight) / 2;
                 printableAreaHeight = newImageHeight;
