@@ -208,14 +208,15 @@ namespace RssCFLExplorer
                     if (feedsManager.IsSubscribed(newFeedUrlName) == false)
                     {
                         IFeed t = null;
-                        // A failed CreateFeed is swallowed, and t stays null so nothing further
-                        // happens.
+                        // A failed CreateFeed is shown to the user, and t stays null so nothing
+                        // further happens.
                         try
                         {
                             t = (IFeed)myFolder.CreateFeed(newFeedName, newFeedUrlName);
                         }
-                        catch
+                        catch (Exception ex)
                         {
+                            MessageBox.Show(ex.Message);
                         }
 
                         if (t != null)

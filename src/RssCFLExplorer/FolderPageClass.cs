@@ -271,10 +271,11 @@ namespace RssCFLExplorer
                             } else {
                                 IFeed newfeed = null;
                                 try {
-                                    // Creation failures such as a malformed URL are swallowed and
-                                    // leave newfeed null, so nothing more happens for that input.
+                                    // Creation failures such as a malformed URL are shown to the user
+                                    // and leave newfeed null, so nothing more happens for that input.
                                     newfeed = (IFeed)parentFolder.CreateFeed(feedName, feedUrl);
-                                } catch {
+                                } catch (Exception ex) {
+                                    MessageBox.Show(ex.Message);
                                 }
 
                                 if (newfeed != null) {
