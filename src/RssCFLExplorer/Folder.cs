@@ -13,7 +13,7 @@ namespace RssCFLExplorer {
         private bool isExpanded;
         private IFeedFolder _folder;
         private ObservableCollection<Folder> _subFolders;
-        private ObservableCollection<mFeed> _files;
+        private ObservableCollection<mFeed> _feeds;
         private ObservableCollection<IFeedItem> _allItems;
         private ObservableCollection<mFeed> _allFeeds;
 
@@ -82,11 +82,8 @@ namespace RssCFLExplorer {
                 // The assigned value is ignored: an unbound Folder is always bound to the root
                 // folder, and a bound one is left unchanged.
                 if (this._folder == null) {
-                    IFeedsManager manager = null;
-                    IFeedFolder folder = null;
-                    manager = (FeedsManager)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("FAEB54C4-F66F-4806-83A0-805299F5E3AD")));
-                    folder = (IFeedFolder)manager.RootFolder;
-                    this._folder = folder;
+                    IFeedsManager manager = (FeedsManager)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("FAEB54C4-F66F-4806-83A0-805299F5E3AD")));
+                    this._folder = (IFeedFolder)manager.RootFolder;
                 }
             }
         }
@@ -120,7 +117,7 @@ namespace RssCFLExplorer {
                 // afterwards are not shown until a new Folder is created.
                 if (this._allItems == null) {
                     this._allItems = new ObservableCollection<IFeedItem>();
-                    IFeedItem itItem = null;
+                    IFeedItem firstItem = null;
                     int i;
                     foreach (IFeed feed in this.FeedsInFolder(this._folder)) {
                         i = 0;
@@ -130,11 +127,9 @@ namespace RssCFLExplorer {
                             // dates 5, 3, 1 listed, an entry dated 4 goes in at index 1. Equal
                             // dates go after the ones already listed, and an entry older than all
                             // of them goes at the end.
-                            if (itItem != null) {
+                            if (firstItem != null) {
                                 int insert = this._allItems.Count;
                                 foreach (IFeedItem item2 in this._allItems) {
-                                    DateTime dt1 = item.PubDate;
-                                    DateTime dt2 = item2.PubDate;
                                     if (item.PubDate > item2.PubDate) {
                                         insert = this._allItems.IndexOf(item2);
                                         break;
@@ -142,7 +137,7 @@ namespace RssCFLExplorer {
                                 }
                                 this._allItems.Insert(insert, item);
                             } else {
-                                itItem = item;
+                                firstItem = item;
                                 this._allItems.Add(item);
                             }
                             i++;
@@ -196,19 +191,19 @@ namespace RssCFLExplorer {
          */
         public ObservableCollection<mFeed> Feeds {
             get {
-                if (this._files == null) {
-                    this._files = new ObservableCollection<mFeed>();
-                    mFeed feedFile;
+                if (this._feeds == null) {
+                    this._feeds = new ObservableCollection<mFeed>();
+                    mFeed mfeed;
                     // Only feeds directly in this folder; AllFeeds also includes the feeds of
                     // every subfolder.
                     foreach (IFeed feed in (IFeedsEnum)this._folder.Feeds) {
-                        feedFile = new mFeed();
-                        feedFile.Feed = feed;
-                        feedFile.Name = feed.Name;
-                        this._files.Add(feedFile);
+                        mfeed = new mFeed();
+                        mfeed.Feed = feed;
+                        mfeed.Name = feed.Name;
+                        this._feeds.Add(mfeed);
                     }
                 }
-                return this._files;
+                return this._feeds;
             }
         }
         /*
