@@ -190,7 +190,7 @@ namespace RssCFLExplorer
                         } else {
                             // The folder is created in the system feed store; the page has no
                             // binding to the store, so it is redrawn by hand afterwards.
-                            IFeedFolder newFolder = (IFeedFolder)parentFolder.CreateSubfolder(folderName);
+                            parentFolder.CreateSubfolder(folderName);
    
                             AddFolder.IsHitTestVisible = false; // ;-)
 
