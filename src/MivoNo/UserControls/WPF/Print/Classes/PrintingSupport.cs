@@ -108,9 +108,7 @@ namespace MivoNo.UserControls.WPF.Print.Classes
         internal DrawingVisual GetDrawingVisual(Uri uri, PageOrientation existingOrientation, System.Printing.PageOrientation desiredOrientation, bool isMeantForPreview,
                                                 out bool isLandscape, out DrawingVisual drawingVisualForPrinting)
         {
-            BitmapImage bmpImage = new BitmapImage();
-            // The new BitmapImage is replaced at once by the result of the conversion.
-            bmpImage = Conversion.ConvertToBitmapImage(uri);
+            BitmapImage bmpImage = Conversion.ConvertToBitmapImage(uri);
 
             return GetDrawingVisualCommonFunctionality(bmpImage, existingOrientation, desiredOrientation, isMeantForPreview,
                                                        out isLandscape, out drawingVisualForPrinting);
@@ -130,8 +128,7 @@ namespace MivoNo.UserControls.WPF.Print.Classes
         internal DrawingVisual GetDrawingVisual(ImageSource source, PageOrientation existingOrientation, PageOrientation desiredOrientation, bool isMeantForPreview,
                                                 out bool isLandscape, out DrawingVisual drawingVisualForPrinting)
         {
-            BitmapImage bmpImage = new BitmapImage();
-            bmpImage = Conversion.ConvertToBitmapImage(source);
+            BitmapImage bmpImage = Conversion.ConvertToBitmapImage(source);
 
             return GetDrawingVisualCommonFunctionality(bmpImage, existingOrientation, desiredOrientation, isMeantForPreview,
                                                        out isLandscape, out drawingVisualForPrinting);
